@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// クリップボード操作
+/// </summary>
+public class UniClipboard
+{
+    static IBoard board
+    {
+        get
+        {
+            if(_board == null)
+            {
+                _board = new AndroidBoard();
+            }
+            return _board;
+        }
+    }
+    static IBoard _board;
+
+	public static void SetText(string str)
+    {
+		Debug.Log ("SetText");
+        board.SetText(str);
+    }
+
+    public static string GetText()
+    {
+        return board.GetText();
+    }
+}
+
+class EditorBoard : IBoard
+{
+    public void SetText(string str)
+    {
+        GUIUtility.systemCopyBuffer = str;
+    }
+
+    public string GetText()
+    {
+        return GUIUtility.systemCopyBuffer;
+    }
+}
+
+class AndroidBoard : IBoard
+{
+    AndroidJavaClass cb;
+
+    public AndroidBoard()
+    {
+        cb = new AndroidJavaClass("jp.ne.donuts.uniclipboard.Clipboard");
+    }
+
+    public void SetText(string str)
+    {
+		Debug.Log ("Set Text At AndroidBoard: " + str);
+        cb.CallStatic("setText", str);
+    }
+
+    public string GetText()
+    {
+        return cb.CallStatic<string>("getText");
+    }
+
+}
