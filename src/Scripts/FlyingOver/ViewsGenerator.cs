@@ -98,7 +98,7 @@ public class ViewsGenerator : MonoBehaviour, ItemPool<GameObject>.IsItemAvailabl
         {
             foreach (var roadItem in roadItemArray)
             {
-                var dis = roadItem.GetComponent<RecycleDistanceItem>();
+                var dis = roadItem.GetComponent<AutoRecycleBehindGameObject>();
                 if (dis != null)
                 {
                     dis.theObject = player.transform;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SkinItem : MonoBehaviour
+{
+    public void OnClick()
+    {
+        GetComponentInParent<SkinPanel>().OnSkinItemClick(this);
+    }
+}
