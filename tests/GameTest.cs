@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test is a fresh install: new saved data, the scene "Main" loaded as the example host loads it.
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter log = new StringWriter();
 
@@ -17,6 +17,15 @@ public abstract class GameTest
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "SkyJumpTests", Guid.NewGuid().ToString());
         Console.SetOut(log);
         Launch();
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        if (Directory.Exists(Application.persistentDataPath))
+        {
+            Directory.Delete(Application.persistentDataPath, true);
+        }
     }
 
     // A new launch over the same saved data: the process's static state is gone, as in a new run.
