@@ -84,12 +84,17 @@ public abstract class GameTest : IDisposable
         Assert.Equal(GameController.GameState.Over, GameController.Instance.State);
     }
 
+    // The scene's view prefabs: 0 the colour door, 1 the bonus door, 2 the block door.
+    protected static GameObject ViewPrefab(int config)
+    {
+        return Main.viewsGenerators.GetComponentInChildren<ViewsGenerator>().GetComponents<ViewGeneratorConfig>()[config].prefab;
+    }
+
     // Puts a copy of a view prefab across the ball's path, mid-way between two platforms, and plays until
     // the ball passes it; returns how much the score rose in that frame.
     protected static int PassView(int config, float x, Action<GameObject> prepare = null)
     {
-        var prefab = Main.viewsGenerators.GetComponentInChildren<ViewsGenerator>().GetComponents<ViewGeneratorConfig>()[config].prefab;
-        var view = UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, 5 * (float)Math.Ceiling(Ball.position.z / 5) + 7.5f), Quaternion.identity);
+        var view = UnityEngine.Object.Instantiate(ViewPrefab(config), new Vector3(x, 0, 5 * (float)Math.Ceiling(Ball.position.z / 5) + 7.5f), Quaternion.identity);
         view.BroadcastMessage("OnReset", SendMessageOptions.DontRequireReceiver);
         prepare?.Invoke(view);
         var door = view.GetComponentInChildren<Collider>();

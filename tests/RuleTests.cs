@@ -68,8 +68,7 @@ public class RuleTests : GameTest
     [Fact]
     public void BonusDoorsGetABonusWithinTheirRange()
     {
-        var prefab = Main.viewsGenerators.GetComponentInChildren<ViewsGenerator>().GetComponents<ViewGeneratorConfig>()[1].prefab;
-        var door = Object.Instantiate(prefab).GetComponentInChildren<BonusDoor>();
+        var door = Object.Instantiate(ViewPrefab(1)).GetComponentInChildren<BonusDoor>();
         var seen = new HashSet<BonusDoor.BonusType>();
         for (int i = 0; i < 300; i++)
         {

@@ -65,13 +65,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var go in objects.ToArray())
-            {
-                if (go.transform.parent == null)
-                {
-                    Object.Destroy(go);
-                }
-            }
+            DestroyRoots(true);
             scenes.Clear();
             resources.Clear();
             Physics.Clear();
@@ -92,13 +86,7 @@ namespace UnityEngine
                 pendingScene = name;
                 return;
             }
-            foreach (var go in objects.ToArray())
-            {
-                if (go.transform.parent == null && !go.kept)
-                {
-                    Object.Destroy(go);
-                }
-            }
+            DestroyRoots(false);
             activeScene = name;
             holding++;
             try
@@ -114,6 +102,17 @@ namespace UnityEngine
                 if (go.transform.parent == null)
                 {
                     Refresh(go);
+                }
+            }
+        }
+
+        static void DestroyRoots(bool keptToo)
+        {
+            foreach (var go in objects.ToArray())
+            {
+                if (go.transform.parent == null && (keptToo || !go.kept))
+                {
+                    Object.Destroy(go);
                 }
             }
         }
