@@ -72,9 +72,14 @@ public class AlertPanel : MonoBehaviour
 
     public void OnClose()
     {
+        var closingItem = item;
         panel.DOLocalMove(Vector3.down * 600, 0.2f).onComplete = delegate {
+            Destroy(closingItem);
+            if (item != closingItem)
+            {
+                return;
+            }
             confirmCallback = null;
-            Destroy(item);
             gameObject.SetActive(false);
         };        
     }
