@@ -39,6 +39,7 @@ public class TweenObject : MonoBehaviour
 
 			if(Vector3.Distance(ori, pos) < stopDistance)
 			{
+				transform.position = end;
 				inTween = false;
 				if(autoDestroy)
 				{
