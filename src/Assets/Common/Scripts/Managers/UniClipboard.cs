@@ -11,7 +11,11 @@ public class UniClipboard
         {
             if(_board == null)
             {
+#if UNITY_ANDROID && !UNITY_EDITOR
                 _board = new AndroidBoard();
+#else
+                _board = new EditorBoard();
+#endif
             }
             return _board;
         }
