@@ -17,6 +17,7 @@ public class PlayerOnRoad : MonoBehaviour
         {
             if (other.CompareTag("Jumper"))
             {
+                this.ready = true;
                 GameController.Instance.SetPlayerReady();
                 var rb = this.GetComponent<Rigidbody>();
                 rb.useGravity = false;
