@@ -29,6 +29,15 @@ public class PartTests : GameTest
         Frames(15);
         Assert.False(alert.gameObject.activeSelf);
         Assert.Equal(1, confirmed);
+
+        alert.ShowAlert(new Texture2D(4, 2), Vector3.one, "First", "Tips", "OK", () =>
+            alert.ShowAlert(new Texture2D(4, 2), Vector3.one, "Second", "Tips", "OK", () => confirmed += 10));
+        alert.OnConfirm();
+        Frames(15);
+        Assert.Contains("AlertPanel: Title=Second", Host.Screen());
+        Assert.NotNull(alert.GetComponentInChildren<Image>());
+        alert.OnConfirm();
+        Assert.Equal(11, confirmed);
     }
 
     [Fact]
@@ -61,6 +70,7 @@ public class PartTests : GameTest
     {
         TextHelper.CopyToPasteboard("Sky Jump 42");
         Assert.Equal("Sky Jump 42", TextHelper.GetTextFromPasteboard());
+        Assert.Equal("Sky Jump 42", GUIUtility.systemCopyBuffer);
     }
 
     class Receiver : MonoBehaviour
@@ -108,6 +118,12 @@ public class PartTests : GameTest
         Assert.InRange(tween.transform.position.z, 1, 9);
         Frames(120);
         Assert.True(tween == null);
+
+        tween = new GameObject("Tween", typeof(TweenObject)).GetComponent<TweenObject>();
+        tween.autoDestroy = false;
+        tween.StartTween(Vector3.zero, new Vector3(0, 0, 10));
+        Frames(600);
+        Assert.Equal(new Vector3(0, 0, 10), tween.transform.position);
     }
 
     [Fact]
