@@ -44,9 +44,8 @@ public class Version {
 
 	public static Version CurrentOSVersion{
 		get{
-			var str = System.Text.RegularExpressions.Regex.Match(UnityEngine.SystemInfo.operatingSystem, @"[0-9]+(.[0-9]+)*");
-			var v = new Version(str.ToString());
-			return v;
+			var match = System.Text.RegularExpressions.Regex.Match(UnityEngine.SystemInfo.operatingSystem, @"[0-9]+(.[0-9]+)*");
+			return new Version(match.ToString());
 		}
 	}
 

@@ -52,7 +52,6 @@ public class ColorDoor : MonoBehaviour
         scoreAddition = trigCenter ? scoreAddition + 1 : 1;
         MainGameController.Instance.gameHUD.AddScore(scoreAddition);
         MainGameController.Instance.scoreAdditionAnim.ShowScoreAddtion(scoreAddition, trigCenter);
-        var gameController = MainGameController.Instance;
 
         Color blackAlphaColor = originColor;
         blackAlphaColor.a = 0;

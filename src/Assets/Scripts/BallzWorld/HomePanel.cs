@@ -29,13 +29,12 @@ public class HomePanel : MonoBehaviour
         get { return PlayerSettingRW.GetPlayerIntValue("HomeBallzBadge", 0); }
         set
         {
-            var value2 = value;
-            PlayerSettingRW.SetPlayerValue("HomeBallzBadge", value2);
+            PlayerSettingRW.SetPlayerValue("HomeBallzBadge", value);
             var badgeTransform = ballzButton.transform.Find("Badge");
-            if (value2 > 0)
+            if (value > 0)
             {
                 badgeTransform.gameObject.SetActive(true);
-                badgeTransform.Find("Text").GetComponent<Text>().text = value2.ToString();
+                badgeTransform.Find("Text").GetComponent<Text>().text = value.ToString();
             }
             else
             {
