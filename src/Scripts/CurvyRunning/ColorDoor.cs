@@ -8,7 +8,7 @@ public class ColorDoor : MonoBehaviour
 
     public static int scoreAddition = 0;
 
-    Renderer rb;
+    Renderer doorRenderer;
     Color originColor;
     Vector3 originScale;
 
@@ -16,17 +16,17 @@ public class ColorDoor : MonoBehaviour
 
     void Awake()
     {
-        rb = GetComponent<Renderer>();
+        doorRenderer = GetComponent<Renderer>();
         originScale = transform.localScale;
         bubbleAudio = GetComponent<AudioSource>();
-        originColor = rb.material.GetColor(colorName);
+        originColor = doorRenderer.material.GetColor(colorName);
     }
 
     void OnReset()
     {
         this.GetComponent<Collider>().enabled = true;
         transform.localScale = originScale;
-        rb.material.SetColor(colorName, originColor);
+        doorRenderer.material.SetColor(colorName, originColor);
     }
 
     void OnTriggerEnter(Collider other)
@@ -62,7 +62,7 @@ public class ColorDoor : MonoBehaviour
             bubbleAudio.pitch = 1 + 0.2f * scoreAddition;
             bubbleAudio.Play();
         }
-        rb.material.DOColor(blackAlphaColor, colorName, disappearTime);
+        doorRenderer.material.DOColor(blackAlphaColor, colorName, disappearTime);
         transform.parent.BroadcastMessage("OnPlayerTrigDoor", SendMessageOptions.DontRequireReceiver);
     }
 }

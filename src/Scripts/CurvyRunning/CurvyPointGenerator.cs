@@ -134,13 +134,13 @@ public class CurvyPointGenerator : MonoBehaviour, ItemPool<GameObject>.IsItemAva
         return GetFreeRoadItem(0).GetComponent<RoadStage>();
     }
 
-    GameObject GetFreeRoadItem(int prefab)
+    GameObject GetFreeRoadItem(int prefabIndex)
     {
-        var item = roadItemPool.GetAvailableItem(prefab);
+        var item = roadItemPool.GetAvailableItem(prefabIndex);
         if (item == null)
         {
-            item = Instantiate(prefabs[prefab], Vector3.zero, Quaternion.identity);
-            roadItemPool.PushNewItemInstance(prefab, item);
+            item = Instantiate(prefabs[prefabIndex], Vector3.zero, Quaternion.identity);
+            roadItemPool.PushNewItemInstance(prefabIndex, item);
 
             if (GameController.Instance.player != null)
             {

@@ -98,10 +98,10 @@ public class ViewsGenerator : MonoBehaviour, ItemPool<GameObject>.IsItemAvailabl
         {
             foreach (var roadItem in roadItemArray)
             {
-                var dis = roadItem.GetComponent<AutoRecycleBehindGameObject>();
-                if (dis != null)
+                var recycle = roadItem.GetComponent<AutoRecycleBehindGameObject>();
+                if (recycle != null)
                 {
-                    dis.theObject = player.transform;
+                    recycle.theObject = player.transform;
                 }
             }
         }

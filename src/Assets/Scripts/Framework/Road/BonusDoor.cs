@@ -20,22 +20,22 @@ public class BonusDoor : MonoBehaviour
     public string colorName = "_TintColor";
     // 消失动画时长
     public float disappearTime = 0.2f;
-    Renderer rb;
+    Renderer doorRenderer;
     Color originColor;
     Vector3 originScale;
 
     void Awake()
     {
-        rb = this.GetComponent<Renderer>();
+        doorRenderer = this.GetComponent<Renderer>();
         originScale = this.transform.localScale;
-        originColor = rb.material.GetColor(colorName);
+        originColor = doorRenderer.material.GetColor(colorName);
     }
 
     protected virtual void OnReset()
     {
         this.GetComponent<Collider>().enabled = true;
         transform.localScale = originScale;
-        rb.material.SetColor(colorName, originColor);
+        doorRenderer.material.SetColor(colorName, originColor);
         ShowQuestionMark(true);
     }
 
@@ -78,6 +78,6 @@ public class BonusDoor : MonoBehaviour
 
     public void DoColor(Color color)
     {
-        rb.material.DOColor(color, colorName, disappearTime);
+        doorRenderer.material.DOColor(color, colorName, disappearTime);
     }
 }
